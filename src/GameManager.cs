@@ -29,7 +29,7 @@ public class GameManager : MonoBehaviour
     void Start()
     {
         // The offline ad shows only while From still reads Splash and totalcount is positive.
-        // SwitchScene and loadCircleScene write Home.
+        // SwitchScene, loadCircleScene and loadEightScene write Home.
         if (PlayerPrefs.GetString("From", "Splash").Equals("Splash"))
         {
             if (PlayerPrefs.GetInt("totalcount") > 0)
@@ -195,8 +195,12 @@ public class GameManager : MonoBehaviour
 
     public void loadEightScene()
     {
-        // Mode 2 loads without touching From, the per-run flags or the loader.
+        PlayerPrefs.SetString("From", "Home");
+        PlayerPrefs.SetInt("OnlyOnceTimeCall", 0);
+        PlayerPrefs.SetInt("watchVideoSuccess", 0);
+        Soundmanager.instance.Button_Clickbutton();
         PlayerPrefs.SetInt("GameMode", 2);
+        loader.SetActive(true);
         SceneManager.LoadSceneAsync("GamePlay");
     }
     
