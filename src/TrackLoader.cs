@@ -22,7 +22,7 @@ public class TrackLoader : MonoBehaviour
     {
         Instance = this;
         //Load the track randomly. The spawn point and the track direction are linked, i.e. if the track is rotated so should the spawn point
-        int randomTrackIndex = Random.Range(0, trackList.Length - 1);
+        int randomTrackIndex = Random.Range(0, trackList.Length);
         int lastspwanpoint = PlayerPrefs.GetInt("LastSpwanPoint", 0);
         if (lastspwanpoint % 2 == 0)
         {
@@ -78,7 +78,8 @@ public class TrackLoader : MonoBehaviour
         if (playerCar)
         {
             cam.transform.position = playerCar.transform.position+offset;
-          
+            cumulatedDistance += Vector3.Distance(playerCar.transform.position, lastPosition);
+            lastPosition = playerCar.transform.position;
         }
        
      
