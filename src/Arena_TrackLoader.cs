@@ -69,6 +69,8 @@ public class Arena_TrackLoader : MonoBehaviour
 
         if (playerCar)
         {
+            cumulatedDistance += Vector3.Distance(playerCar.transform.position, lastPosition);
+            lastPosition = playerCar.transform.position;
         }
     }
 
