@@ -55,6 +55,7 @@ public class CarController : MonoBehaviour
 		if(collision.gameObject.tag == "Obstacle")
 		{
 			gameOverTXT.gameObject.SetActive(true);
+			Soundmanager.instance.Car_crashbutton();
 			// timeScale 0 halts physics and makes deltaTime 0, so the car stops.
 			Time.timeScale = 0;
 		}
