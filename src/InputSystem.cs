@@ -158,9 +158,8 @@ public class InputSystem : MonoBehaviour
         // WaitForSeconds below would never finish.
         Time.timeScale = 1;
         
-        // The coroutine belongs to this object, so the async scene load may destroy it before the
-        // one-second wait ends.
-        StartCoroutine(waitforaddload());
+        // The wait runs on the ad manager, which the scene load keeps, so it outlives this object.
+        GoogleMobileAdsDemoScript1.Instance.StartCoroutine(waitforaddload());
          
         SceneManager.LoadSceneAsync(SceneManager.GetActiveScene().name);
     }
@@ -175,7 +174,7 @@ public class InputSystem : MonoBehaviour
     {
         GameObject.Find("MainCanvas").transform.GetChild(7).gameObject.SetActive(true);
         
-        StartCoroutine(waitforaddload());
+        GoogleMobileAdsDemoScript1.Instance.StartCoroutine(waitforaddload());
         PlayerPrefs.SetInt("OnlyOnceTimeCall", 1);
         PlayerPrefs.SetInt("watchVideoSuccess", 0);
         Soundmanager.instance.Button_Clickbutton();
