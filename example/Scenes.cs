@@ -34,7 +34,7 @@ public static class Scenes
 
     static void Splash()
     {
-        Make("Main Camera", tag: "MainCamera").AddComponent<Camera>();
+        Make("MainCamera", tag: "MainCamera").AddComponent<Camera>();
         var image = Make("SplashImage").AddComponent<Image>();
         image.sprite = Art("Phone");
         var splash = Make("SplashScreen").AddComponent<SplashScreen>();
@@ -44,7 +44,7 @@ public static class Scenes
 
     static void Home()
     {
-        Make("Main Camera", tag: "MainCamera").AddComponent<Camera>();
+        Make("MainCamera", tag: "MainCamera").AddComponent<Camera>();
         var canvas = Make("MainCanvas").transform;
         var main = Make("MainHomePanel", canvas);
         main.AddComponent<Animator>();
@@ -133,7 +133,7 @@ public static class Scenes
 
     static void GamePlay()
     {
-        Make("Main Camera", tag: "MainCamera").AddComponent<Camera>();
+        Make("MainCamera", tag: "MainCamera").AddComponent<Camera>();
         var canvas = Make("MainCanvas").transform;
         var gameOver = Make("GameOver", canvas, false);
         gameOver.AddComponent<Text>().text = "Game Over";
@@ -143,7 +143,7 @@ public static class Scenes
             .Select(name => Make(name, controlsRoot, false)).ToArray();
         controls[2].AddComponent<SteeringWheel>();
         controls[2].transform.position = new Vector3(173, 174, 0);
-        foreach (string name in new[] { "ContinueButton", "RetryButton", "HomeButton" })
+        foreach (string name in new[] { "ContinueButton", "RetryButton", "HomeButton", "PauseButton" })
             Make(name, canvas);
         var loading = Make("LoadingScreen", canvas, false);
         Make("LoadingIcon", loading.transform).AddComponent<RotateRoundScript>();

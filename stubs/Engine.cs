@@ -249,9 +249,9 @@ namespace UnityEngine
             return gameObject;
         }
 
-        /// <summary>Finds an object by name, active ones first, inactive ones too.</summary>
-        public static GameObject Find(string name) =>
-            GameObject.Find(name) ?? All().FirstOrDefault(g => g.name == name);
+        /// <summary>Finds an object by name, inactive ones too: active first, then those whose parent is.</summary>
+        public static GameObject Find(string name) => All().Where(g => g.name == name)
+            .OrderBy(g => g.activeInHierarchy ? 0 : g.transform.parent is null || g.transform.parent.gameObject.activeInHierarchy ? 1 : 2).FirstOrDefault();
 
         public static void Reset()
         {
