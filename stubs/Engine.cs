@@ -309,15 +309,14 @@ namespace UnityEngine
         static IEnumerable<GameObject> Tree(GameObject gameObject) =>
             new[] { gameObject }.Concat(gameObject.transform.children.ToList().SelectMany(c => Tree(c.gameObject)));
 
-        static List<MonoBehaviour> Behaviours() =>
-            All().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+        static List<MonoBehaviour> Behaviours(IEnumerable<GameObject> objects = null) =>
+            (objects ?? All()).Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 
         /// <summary>Calls Awake on every active component not yet awake, under root or in the scene.</summary>
         internal static void Wake(GameObject root = null)
         {
             if (root != null && !All().Contains(root)) return;
-            var behaviours = root == null ? Behaviours() : Tree(root).Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var behaviour in behaviours.Where(b => !b.awoken))
+            foreach (var behaviour in Behaviours(root == null ? null : Tree(root)).Where(b => !b.awoken))
             {
                 behaviour.awoken = true;
                 if (behaviour) Invoke(behaviour, "Awake");
