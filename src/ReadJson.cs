@@ -107,11 +107,19 @@ public class ReadJson : MonoBehaviour
 
 
                 yield return www;
-                www.LoadImageIntoTexture(spriteTexture);
-                string path = Application.persistentDataPath + "/texture" + i;
-                if (!File.Exists(Application.persistentDataPath + "/texture" + i))
+                if (www.error != null)
                 {
-                    PlayerPrefs.SetInt("totalcount", PlayerPrefs.GetInt("totalcount") + 1);
+                    www.Dispose();
+                    continue;
+                }
+                www.LoadImageIntoTexture(spriteTexture);
+                www.Dispose();
+                string path = Application.persistentDataPath + "/texture" + i;
+                // One past the highest stored picture: App_ID wraps there, and a failed download
+                // leaves its slot empty.
+                if (PlayerPrefs.GetInt("totalcount") < i + 1)
+                {
+                    PlayerPrefs.SetInt("totalcount", i + 1);
                 }
                 File.WriteAllBytes(path, spriteTexture.EncodeToJPG());
             }
@@ -137,6 +145,8 @@ public class ReadJson : MonoBehaviour
                 i = 0;
 
             }
+            // Saved, so the next call looks at the next picture and Download opens its link.
+            PlayerPrefs.SetInt("App_ID", i);
             adImage.gameObject.SetActive(false);
 
             ShowOfflineAds(adImage);

@@ -85,7 +85,13 @@ public class ShowOfflineAdd : MonoBehaviour
                 Texture2D spriteTexture = new Texture2D(800, 480);
                 WWW www = new WWW(Urls[i]);
                 yield return www;
+                if (www.error != null)
+                {
+                    www.Dispose();
+                    continue;
+                }
                 www.LoadImageIntoTexture(spriteTexture);
+                www.Dispose();
                 PJD.FullImage.Add(Sprite.Create(spriteTexture, new Rect(0, 0, spriteTexture.width, spriteTexture.height), new Vector2(0, 0)));
                 print("file path----> "+Application.persistentDataPath);
 
@@ -93,7 +99,10 @@ public class ShowOfflineAdd : MonoBehaviour
 
                 File.WriteAllBytes(path, spriteTexture.EncodeToPNG());
 
-                PlayerPrefs.SetInt("totalcount",PlayerPrefs.GetInt("totalcount")+1);
+                if (PlayerPrefs.GetInt("totalcount") < i + 1)
+                {
+                    PlayerPrefs.SetInt("totalcount", i + 1);
+                }
 
             }
 

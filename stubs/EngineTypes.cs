@@ -223,6 +223,9 @@ namespace UnityEngine
         }
 
         public void LoadImageIntoTexture(Texture2D texture) => texture.LoadImage(bytes);
+
+        /// <summary>The answer is read whole in the constructor, so there is nothing left to release.</summary>
+        public void Dispose() { }
     }
 
     /// <summary>Device stand-in for the Java bridge: it records the calls made on each object, and

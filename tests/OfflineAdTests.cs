@@ -39,6 +39,27 @@ public class OfflineAdTests : GameTest
     }
 
     [Fact]
+    public void APictureThatFailsToDownloadIsNotStoredAndTheNextStoredOneShows()
+    {
+        AdServer(up: false);
+        StartGame();
+        AdServer(up: true);
+        ReadJson.Instance.Processjson("{\"status\": 1, \"data\": [" + App("gone") + ", " + App("truck") + "]}");
+        Frames(3);
+        Assert.False(File.Exists(Application.persistentDataPath + "/texture0"));
+
+        Restart();
+        AdServer(up: false);
+        StartGame();
+        Assert.Equal(File.ReadAllBytes(Application.persistentDataPath + "/texture1"), Find("OfflineAd").GetComponent<Image>().sprite.texture.EncodeToPNG());
+        Get<GameManager>().ClickonDownloadButton1();
+        Assert.Contains("Application.OpenURL: " + Store + "truck", output.ToString());
+    }
+
+    static string App(string name) =>
+        $"{{\"app_link\": \"{Store}{name}\", \"package_name\": \"{name}\", \"full_thumb_image\": \"http://ads.example/artwork_apps/images/{name}.png\"}}";
+
+    [Fact]
     public void WithTheServerDownNothingIsStoredAndNoAdShows()
     {
         AdServer(up: false);
