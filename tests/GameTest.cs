@@ -38,9 +38,10 @@ public abstract class GameTest : IDisposable
         Screen.dpi = 400;
     }
 
-    /// <summary>Points the game's ad address at the ad server stand-in on a free port, or at a closed one.</summary>
+    /// <summary>Points the game's ad address at a new ad server stand-in on a free port, or at a closed one; the one before stops.</summary>
     protected void AdServer(bool up)
     {
+        adServer?.Stop();
         adServer = global::AdServer.Start(0);
         int port = ((System.Net.IPEndPoint)adServer.LocalEndpoint).Port;
         if (!up) adServer.Stop();
