@@ -40,7 +40,7 @@ public class Arena_TrackLoader : MonoBehaviour
 
         // The saved Car index picks the prefab; spawn and track arrays need entries at indices 0
         // and 1.
-        playerCar = Instantiate(carList[PlayerPrefs.GetInt("Car", 0)], spawnPointList[random].transform.position, spawnPointList[random].transform.rotation) as GameObject;
+        playerCar = Instantiate(carList[PlayerPrefs.GetInt("Car", 0)], spawnPointList[random].transform.position, spawnPointList[random].transform.rotation);
         // Overrides the spawn point's rotation so the car always faces -90 degrees on z.
         playerCar.transform.rotation = Quaternion.Euler(0, 0, -90);
         if (random == 1)

@@ -139,14 +139,14 @@ public class CanvasManager : MonoBehaviour
 
 	public void pointerDown()
 	{
-		x = (float)Input.mousePosition.x;
+		x = Input.mousePosition.x;
 		pointerup = false;
 		pointerdown = true;
 	}
 
 	public void pointerUp()
 	{
-		different = (float)Input.mousePosition.x - x;
+		different = Input.mousePosition.x - x;
 		pointerdown = false;
 		pointerup = true;
 	}
