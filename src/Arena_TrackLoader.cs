@@ -78,23 +78,23 @@ public class Arena_TrackLoader : MonoBehaviour
     {
         int camCount = camColors.Length;
         // One index picks both colours, so pathColors must be at least as long as camColors.
-        int randNumm = Random.Range(0, camCount);
-        GameObject[] gos = GameObject.FindGameObjectsWithTag("Obstacle");
-        GameObject[] gos2 = GameObject.FindGameObjectsWithTag("toppart");
-        Camera.main.backgroundColor = camColors[randNumm];
+        int randomColorIndex = Random.Range(0, camCount);
+        GameObject[] trackElements = GameObject.FindGameObjectsWithTag("Obstacle");
+        GameObject[] topElements = GameObject.FindGameObjectsWithTag("toppart");
+        Camera.main.backgroundColor = camColors[randomColorIndex];
 
-        foreach (GameObject g in gos)
+        foreach (GameObject g in trackElements)
         {
             if (g.GetComponent<SpriteRenderer>())
             {
-                g.GetComponent<SpriteRenderer>().color = pathColors[randNumm];
+                g.GetComponent<SpriteRenderer>().color = pathColors[randomColorIndex];
             }
         }
-        foreach (GameObject g in gos2)
+        foreach (GameObject g in topElements)
         {
             if (g.GetComponent<SpriteRenderer>())
             {
-                Color temp = pathColors[randNumm];
+                Color temp = pathColors[randomColorIndex];
                 temp.a = 0.8f;
                 g.GetComponent<SpriteRenderer>().color = temp;
             }
