@@ -207,7 +207,7 @@ public class GameManager : MonoBehaviour
 
     public void showVideoAdd()
     {
-        StartCoroutine(GoogleMobileAdsDemoScript1.Instance.checkInternetConnection222());
+        StartCoroutine(GoogleMobileAdsDemoScript1.Instance.checkInternetConnection());
     }
     
     public void Exit()

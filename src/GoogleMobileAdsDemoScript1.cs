@@ -63,7 +63,7 @@ public class GoogleMobileAdsDemoScript1 : MonoBehaviour
     /// Checks the connection against the game's own ad address, then shows the rewarded video or
     /// the scene's no-internet dialog.
     /// </summary>
-    public IEnumerator checkInternetConnection222()
+    public IEnumerator checkInternetConnection()
     {
         WWW www = new WWW("http://ads.example/artwork_apps/api/AdvertiseNewApplications/15/" + Application.identifier);
         yield return www;

@@ -186,7 +186,7 @@ public class InputSystem : MonoBehaviour
     public void showVideoAdd()
     {
         
-        StartCoroutine(GoogleMobileAdsDemoScript1.Instance.checkInternetConnection222());
+        StartCoroutine(GoogleMobileAdsDemoScript1.Instance.checkInternetConnection());
     }
 
     public void showVideoAddClickonContinue()
@@ -194,7 +194,7 @@ public class InputSystem : MonoBehaviour
         // Clears the once-only flag before the connection check, so continuing can offer the video
         // again.
         PlayerPrefs.SetInt("OnlyOnceTimeCall",0);
-        StartCoroutine(GoogleMobileAdsDemoScript1.Instance.checkInternetConnection222());
+        StartCoroutine(GoogleMobileAdsDemoScript1.Instance.checkInternetConnection());
 
     }
 
