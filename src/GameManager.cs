@@ -72,7 +72,7 @@ public class GameManager : MonoBehaviour
         CarPanel.transform.GetChild(0).GetChild(1).GetComponent<Text>().text = PlayerPrefs.GetInt("TotalDaimonds", 0).ToString();
         // Back closes the top dialog in this priority order. The exit dialog opens only when
         // nothing else is open.
-        if (Input.GetKeyDown((KeyCode.Escape)))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (gameModepanel.active)
             {

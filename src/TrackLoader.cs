@@ -120,7 +120,7 @@ public class TrackLoader : MonoBehaviour
     public float unitConversion = 1.8f;
     public float GetDistanceInMetres()
     {
-        return (cumulatedDistance / (unitConversion));
+        return (cumulatedDistance / unitConversion);
     }
 
     public float GetDistanceInKiloMetres()
